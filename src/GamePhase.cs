@@ -1,0 +1,12 @@
+/// <summary>
+/// Values are implicit integers in declared order, so reordering or inserting changes stored
+/// phases.
+/// </summary>
+public enum GamePhase
+{
+    FirstStart,
+    Phase1,
+    Phase2,
+    Drago,
+    Completed,
+}
