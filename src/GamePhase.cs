@@ -7,6 +7,7 @@ public enum GamePhase
     FirstStart,
     Phase1,
     Phase2,
+    Phase3,
     Drago,
     Completed,
 }
