@@ -29,8 +29,11 @@ public class Phase2 : PhaseWithItems
     public override void UpdateScore ()
 	{
 		base.UpdateScore();
-		// A new random target is drawn after every score refresh, not only after finds.
-		targetItem.SelectNextTarget();
+		// A new random target is drawn once the current one is found; the saved one is kept until then.
+		if (targetItem.currentItem != null && targetItem.currentItem.Found)
+		{
+			targetItem.SelectNextTarget();
+		}
 	}
 
 	public bool MatchItemWithTarget(Item item)

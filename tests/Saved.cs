@@ -19,12 +19,12 @@ static class Saved
     public static string File(string name) => Path.Combine(Application.persistentDataPath, name);
 
     /// <summary>Waits (in real time) until the item files are written again after a save was asked for.</summary>
-    public static void WaitForItems(DateTime since)
+    public static bool WaitForItems(DateTime since)
     {
-        for (int i = 0; i < 100 && System.IO.File.GetLastWriteTimeUtc(File("vintage_items.dat")) <= since; i++)
+        for (int i = 0; i < 100 && System.IO.File.GetLastWriteTimeUtc(File("tech_items.dat")) <= since; i++)
         {
             Thread.Sleep(50);
         }
-        Thread.Sleep(50);
+        return System.IO.File.GetLastWriteTimeUtc(File("tech_items.dat")) > since;
     }
 }
