@@ -148,7 +148,8 @@ public static class Player
         {
             var kind = selectable is Toggle toggle ? "toggle " + (toggle.isOn ? "on" : "off")
                 : selectable is InputField input ? "input \"" + input.text + "\"" : "button";
-            yield return "[" + kind + (selectable.interactable ? "" : ", disabled") + "]";
+            var tint = selectable.colors.normalColor.Equals(Color.white) ? "" : ", tinted " + selectable.colors.normalColor;
+            yield return "[" + kind + (selectable.interactable ? "" : ", disabled") + tint + "]";
         }
         if (go.GetComponent<Animator>() is Animator animator && animator.state != null)
         {

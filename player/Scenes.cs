@@ -241,6 +241,7 @@ public static class Scenes
         var form = gameOver.Form.transform;
         var send = gameOver.Form.AddComponent<SendData>();
         send.phase = gameOver;
+        send.apiUrl = Environment.GetEnvironmentVariable("GAME_API_URL") ?? send.apiUrl;
         send.nameInput = Add<InputField>("Nome", form);
         send.emailInput = Add<InputField>("Email", form);
         send.privacyToggle = Add<Toggle>("Consenso", form);

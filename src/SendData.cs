@@ -18,6 +18,9 @@ public class SendData : MonoBehaviour
     public GameObject NetworkErrorAlert;
     public Text alertText;
 
+    // The game's server, an inspector setting like the others.
+    public string apiUrl = "https://game-api.example/apps/game/api/game_app.php";
+
     private string phpSessionID;
 
     // Use this for initialization
@@ -115,7 +118,7 @@ public class SendData : MonoBehaviour
         }
         form.AddField("name", nameInput.text);
         form.AddField("email", emailInput.text);
-        WWW www = new WWW("https://game-api.example/apps/game/api/game_app.php", form);
+        WWW www = new WWW(apiUrl, form);
         yield return www;
 
         Debug.Log(www.text);
