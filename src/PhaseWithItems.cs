@@ -13,6 +13,10 @@ public class PhaseWithItems : Phase
 	{
         // This references the model's list, so found flags set here are the ones saved.
         items = ItemsModel.Instance.GetItemList(Type);
+        if (debugController != null)
+        {
+            debugController.InitDebugPanel(items);
+        }
         UpdateScore();
     }
 
