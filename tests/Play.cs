@@ -15,6 +15,8 @@ public abstract class Play
 
     protected Play()
     {
+        // A save that the last test asked for lands within 400 ms: it must not fill the new install.
+        System.Threading.Thread.Sleep(450);
         foreach (var file in Directory.GetFiles(Application.persistentDataPath))
         {
             File.Delete(file);

@@ -210,11 +210,10 @@ namespace UnityEngine
         public void Play(string stateName) => state = stateName;
     }
 
+    /// <summary>Nothing is drawn here, so playing a clip has nothing to do.</summary>
     public class Animation : Behaviour
     {
-        public bool isPlaying;
-
-        public void Play() => isPlaying = true;
+        public void Play() { }
     }
 
     public class WWWForm

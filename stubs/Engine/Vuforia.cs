@@ -95,10 +95,7 @@ namespace Vuforia
         public enum FocusMode
         {
             FOCUS_MODE_NORMAL,
-            FOCUS_MODE_TRIGGERAUTO,
-            FOCUS_MODE_CONTINUOUSAUTO,
-            FOCUS_MODE_INFINITY,
-            FOCUS_MODE_MACRO
+            FOCUS_MODE_CONTINUOUSAUTO
         }
 
         public static CameraDevice Instance { get; internal set; } = new CameraDevice();
