@@ -85,7 +85,7 @@ public class JobTests : Play
         Assert.Equal("Fase2", Scene);
         var target = Find<Text>("Cerca").text;
         var other = ItemsModel.Instance.GetNotFoundTechItems().Find(item => item.Name != target);
-        FindItems(Scenes.TechKeys[ItemsModel.Instance.GetItemList(ItemType.Tech).IndexOf(other)]);
+        FindItems(TechMarker(other.Name));
         Assert.Equal("Qui non c'è l'oggetto che stai cercando", Find<Text>("Messaggio(Clone)").text);
         Assert.False(other.Found);
         Assert.Equal("0/5", Find<Text>("Punteggio").text);

@@ -86,13 +86,18 @@ public abstract class Play
         }
     }
 
+    /// <summary>The marker that carries the tech item of that name.</summary>
+    protected static string TechMarker(string itemName)
+    {
+        return Scenes.TechKeys[ItemsModel.Instance.GetItemList(ItemType.Tech).FindIndex(item => item.Name == itemName)];
+    }
+
     /// <summary>Tracks the marker of the shown tech target, count times.</summary>
     protected void FindTargets(int count)
     {
         for (int i = 0; i < count; i++)
         {
-            var target = Find<Text>("Cerca").text;
-            FindItems(Scenes.TechKeys[ItemsModel.Instance.GetItemList(ItemType.Tech).FindIndex(item => item.Name == target)]);
+            FindItems(TechMarker(Find<Text>("Cerca").text));
         }
     }
 
