@@ -211,6 +211,15 @@ public class JobTests : Play
         NewGame();
         FindItems("pc");
         Assert.Contains("sound: marker_found at volume 0", Output);
+        // Right after coming back to the menu, with no frame between: the toggle is already wired.
+        Run("click Menu", "click Menu principale", "click Muto");
+        Assert.False(Find<Toggle>("Muto").isOn);
+        Assert.Contains("UI sound: button_press at volume 1", Run("click Marker"));
+        Run("click Continua");
+        Frames(5);
+        Run("click Menu", "click Menu principale", "click Muto");
+        Assert.True(Find<Toggle>("Muto").isOn);
+        Assert.Contains("UI sound: button_press at volume 0", Run("click Marker"));
     }
 
     [Fact]
@@ -240,12 +249,9 @@ public class JobTests : Play
     public void Job14_CameraFocusIsContinuousOnStartAndAgainOnResume()
     {
         NewGame();
-        Assert.Equal(CameraDevice.FocusMode.FOCUS_MODE_CONTINUOUSAUTO, CameraDevice.Instance.Mode);
-        CameraDevice.Instance.SetFocusMode(CameraDevice.FocusMode.FOCUS_MODE_NORMAL);
-        Run("pause");
-        Assert.Equal(CameraDevice.FocusMode.FOCUS_MODE_NORMAL, CameraDevice.Instance.Mode);
-        Run("resume");
-        Assert.Equal(CameraDevice.FocusMode.FOCUS_MODE_CONTINUOUSAUTO, CameraDevice.Instance.Mode);
+        Assert.Contains("camera focus: FOCUS_MODE_CONTINUOUSAUTO", Output);
+        Assert.DoesNotContain("camera focus", Run("pause"));
+        Assert.Contains("camera focus: FOCUS_MODE_CONTINUOUSAUTO", Run("resume"));
     }
 
     [Fact]

@@ -15,8 +15,9 @@ public abstract class Play
 
     protected Play()
     {
-        // A save that the last test asked for lands within 400 ms: it must not fill the new install.
-        System.Threading.Thread.Sleep(450);
+        // A save that the last test asked for must land before the new install, not fill it.
+        var saveRequested = typeof(ItemsModel).GetField("saveRequested", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        System.Threading.SpinWait.SpinUntil(() => !(bool)saveRequested.GetValue(ItemsModel.Instance), 5000);
         foreach (var file in Directory.GetFiles(Application.persistentDataPath))
         {
             File.Delete(file);

@@ -260,7 +260,7 @@ namespace UnityEngine
     /// <summary>
     /// The host's side of the engine: time goes on in frames of FrameLength seconds, and each Frame
     /// runs pending Starts, Update, due invokes and coroutines, then end-of-frame destroys and scene
-    /// loads.
+    /// loads, whose objects are started before the frame ends.
     /// </summary>
     public static class Engine
     {
@@ -305,11 +305,7 @@ namespace UnityEngine
         public static void Frame()
         {
             time += FrameLength;
-            foreach (var b in Behaviours.Where(b => !b.started && Runs(b)))
-            {
-                b.started = true;
-                Send(b, "Start");
-            }
+            StartPending();
             foreach (var b in Behaviours.Where(b => b.started && Runs(b)))
             {
                 Send(b, "Update");
@@ -351,6 +347,17 @@ namespace UnityEngine
             destroyQueue.Clear();
             Input.keysDown.Clear();
             SceneManager.LoadPending();
+            StartPending();
+        }
+
+        /// <summary>Start for each live behaviour that has not had it: a scene loaded at the end of a frame is started before input.</summary>
+        static void StartPending()
+        {
+            foreach (var b in Behaviours.Where(b => !b.started && Runs(b)))
+            {
+                b.started = true;
+                Send(b, "Start");
+            }
         }
 
         static bool Runs(MonoBehaviour b) => b.enabled && !b.destroyed && b.gameObject.activeInHierarchy;
@@ -382,7 +389,6 @@ namespace UnityEngine
             SceneManager.Reset();
             PlayerPrefs.Load();
             EazyTools.SoundManager.SoundManager.globalVolume = 1f;
-            Vuforia.CameraDevice.Instance = new Vuforia.CameraDevice();
         }
 
         internal static GameObject ObjectOf(Object obj) => obj is Component c ? c.gameObject : (GameObject)obj;

@@ -94,18 +94,14 @@ namespace Vuforia
     {
         public enum FocusMode
         {
-            FOCUS_MODE_NORMAL,
             FOCUS_MODE_CONTINUOUSAUTO
         }
 
-        public static CameraDevice Instance { get; internal set; } = new CameraDevice();
-
-        /// <summary>The mode last set.</summary>
-        public FocusMode Mode { get; private set; }
+        public static CameraDevice Instance { get; } = new CameraDevice();
 
         public bool SetFocusMode(FocusMode mode)
         {
-            Mode = mode;
+            Console.WriteLine("camera focus: " + mode);
             return true;
         }
     }
