@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
-using Vuforia;
 using Xunit;
 
 /// <summary>One test a job of the game, played through the player's scenes from StartScene.</summary>
