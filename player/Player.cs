@@ -17,7 +17,6 @@ public static class Player
         Scenes.Register();
         SceneManager.LoadScene("StartScene");
         Engine.Frame();
-        Engine.Frame();
     }
 
     public static void Run(string line)
