@@ -49,6 +49,7 @@ public static class Player
                 Named<InputField>(field[0], f => f.text = field.Length > 1 ? field[1] : "");
                 break;
             case "track":
+            case "extend":
             case "lose":
                 var target = Engine.ActiveObjects.Select(go => go.GetComponent<TrackableBehaviour>()).FirstOrDefault(t => t != null && t.TrackableName == arg);
                 if (target == null)
@@ -56,7 +57,8 @@ public static class Player
                     Console.WriteLine("no image target " + arg);
                     break;
                 }
-                target.SetStatus(command == "track" ? TrackableBehaviour.Status.TRACKED : TrackableBehaviour.Status.NOT_FOUND);
+                target.SetStatus(command == "track" ? TrackableBehaviour.Status.TRACKED
+                    : command == "extend" ? TrackableBehaviour.Status.EXTENDED_TRACKED : TrackableBehaviour.Status.NOT_FOUND);
                 break;
             case "tap":
                 Named<Transform>(arg, t => t.GetComponentsInChildren<IPointerDownHandler>()
@@ -79,7 +81,7 @@ public static class Player
             case "":
                 break;
             default:
-                Console.WriteLine("unknown command " + command + ": show, click, type, track, lose, tap, key, wait, pause, resume, quit");
+                Console.WriteLine("unknown command " + command + ": show, click, type, track, extend, lose, tap, key, wait, pause, resume, quit");
                 break;
         }
     }
