@@ -32,8 +32,10 @@ public class MarkerDefault : MonoBehaviour, ITrackableEventHandler
             newStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
         {
             // A find while markers are blocked is dropped, not deferred until they are allowed
-            // again.
-            if (MainController.Instance.AllowMarkerFound)
+            // again. A switch between tracked and extended tracking is no new find.
+            if (MainController.Instance.AllowMarkerFound &&
+                previousStatus != TrackableBehaviour.Status.TRACKED &&
+                previousStatus != TrackableBehaviour.Status.EXTENDED_TRACKED)
             {
                 // Waits 0.2 s so a brief detection is cancelled by a loss before it fires.
                 Invoke("OnTrackingFound", 0.2f);

@@ -59,6 +59,10 @@ public class JobTests : Play
         Assert.Equal(1, Shown("m_pc(Clone)"));
         Assert.Equal("1/5", Find<Text>("Punteggio").text);
         Assert.True(Saved.WaitForItems(since));
+        // Extended tracking with no loss between is no second find.
+        Run("extend pc");
+        Frames(0.3f);
+        Assert.Equal(0, Shown("m_pc_ghost(Clone)"));
 
         Run("lose pc", "track pc");
         Frames(0.3f);
@@ -84,7 +88,13 @@ public class JobTests : Play
         Assert.Equal("Fase2", Scene);
         var target = Find<Text>("Cerca").text;
         var other = ItemsModel.Instance.GetNotFoundTechItems().Find(item => item.Name != target);
-        FindItems(TechMarker(other.Name));
+        var otherMarker = TechMarker(other.Name);
+        Run("track " + otherMarker);
+        Frames(0.3f);
+        Run("extend " + otherMarker);
+        Frames(0.3f);
+        Assert.Equal(1, Shown("m_" + otherMarker + "_ghost(Clone)"));
+        Run("lose " + otherMarker);
         Assert.Equal("Qui non c'è l'oggetto che stai cercando", Find<Text>("Messaggio(Clone)").text);
         Assert.False(other.Found);
         Assert.Equal("0/5", Find<Text>("Punteggio").text);
