@@ -11,7 +11,7 @@ public class InventoryView : MonoBehaviour
     void Start()
     {
         // Builds every grid on scene start; grids that are inactive at that time are included too.
-        Grids = GetComponentsInChildren<InventoryGrid>();
+        Grids = GetComponentsInChildren<InventoryGrid>(true);
         foreach (var g in Grids)
         {
             g.CreateCells();

@@ -168,6 +168,13 @@ public class JobTests : Play
         Assert.Equal("Stampante", preview.ItemName.text);
         Assert.StartsWith("Periferica di output", preview.Description.text);
         Assert.Equal("i_printer_ghost(Clone)(Clone)", preview.modelAnchor.GetChild(0).name);
+        // A grid that is inactive when its view starts gets its cells too.
+        var grid = new GameObject("Griglia").AddComponent<InventoryGrid>();
+        grid.ItemCell = Engine.Asset(new GameObject("Cella", typeof(InventoryItemCell)));
+        grid.gameObject.SetActive(false);
+        grid.transform.SetParent(new GameObject("Vista", typeof(InventoryView)).transform, false);
+        Frames(0.1f);
+        Assert.Equal(5, grid.transform.childCount);
 
         Run("click Indietro");
         Frames(0.1f);
