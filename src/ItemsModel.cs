@@ -104,10 +104,10 @@ public sealed class ItemsModel
             System.Threading.Timer timer = null;
             timer = new System.Threading.Timer((obj) =>
             {
-                SaveAllItems();
-				// The flag clears only after writing, so a Save call during the write is dropped
-				// rather than queued.
+				// The flag clears before writing, so a Save call during the write is queued, not
+				// dropped.
 				saveRequested = false;
+                SaveAllItems();
                 timer.Dispose();
             },
                                    null, 400, System.Threading.Timeout.Infinite);

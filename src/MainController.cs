@@ -49,8 +49,9 @@ public class MainController : MonoBehaviour
         }
         else
         {
-            // The duplicate is destroyed, but the rest of Awake still runs on it.
+            // The duplicate is destroyed and goes no further, so the items in memory stay as they are.
             DestroyImmediate(gameObject);
+            return;
         }
 
         if (PlayerPrefs.HasKey("DebugEnabled") && PlayerPrefs.GetInt("DebugEnabled") == 1)

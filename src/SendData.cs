@@ -126,9 +126,18 @@ public class SendData : MonoBehaviour
         if (string.IsNullOrEmpty(www.error))
         {
 
-            var N = JSON.Parse(www.text);
+            // A body that is no JSON (a server's warning page) counts as an answer without "ok".
+            JSONNode N = null;
+            try
+            {
+                N = JSON.Parse(www.text);
+            }
+            catch (System.Exception e)
+            {
+                Debug.LogError(e.Message);
+            }
 
-            bool ok = N["ok"].AsBool;
+            bool ok = N != null && N["ok"].AsBool;
 
             if (ok)
             {
@@ -142,7 +151,7 @@ public class SendData : MonoBehaviour
             }
             else
             {
-                if (N["error"] != null)
+                if (N != null && N["error"] != null)
                 {
                     int errorCode = N["error"]["code"].AsInt;
                     string errorMessage = N["error"]["message"].Value;

@@ -15,9 +15,11 @@ public abstract class Play
 
     protected Play()
     {
-        // A save that the last test asked for must land before the new install, not fill it.
+        // A save that the last test asked for must land before the new install, not fill it: its
+        // flag clears as the write begins, which takes a few milliseconds.
         var saveRequested = typeof(ItemsModel).GetField("saveRequested", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
         System.Threading.SpinWait.SpinUntil(() => !(bool)saveRequested.GetValue(ItemsModel.Instance), 5000);
+        System.Threading.Thread.Sleep(100);
         foreach (var file in Directory.GetFiles(Application.persistentDataPath))
         {
             File.Delete(file);
