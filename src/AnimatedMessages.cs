@@ -47,7 +47,7 @@ public class AnimatedMessages : MonoBehaviour
     {
         if (index < StartingElements.Length)
         {
-            GameObject go = (GameObject)Instantiate(ElementPrefab, Vector3.zero, Quaternion.identity);
+            GameObject go = Instantiate(ElementPrefab, Vector3.zero, Quaternion.identity);
             go.transform.SetParent(transform, false);
 
             Element elem = StartingElements[index];

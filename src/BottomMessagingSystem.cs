@@ -32,7 +32,7 @@ public class BottomMessagingSystem : MonoBehaviour
     {
         if (messagesQueue.Count > 0)
         {
-            Text message = (Text)Instantiate(textPrefab, Vector3.zero, Quaternion.identity);
+            Text message = Instantiate(textPrefab, Vector3.zero, Quaternion.identity);
             message.transform.SetParent(transform, false);
             message.text = messagesQueue[0];
             messagesQueue.RemoveAt(0);

@@ -22,7 +22,7 @@ public class InventoryGrid : MonoBehaviour
         List<Item> list = ItemsModel.Instance.GetItemList(ItemType);
         foreach (var item in list)
         {
-            GameObject obj = Instantiate(ItemCell, this.transform, false) as GameObject;
+            GameObject obj = Instantiate(ItemCell, this.transform, false);
             InventoryItemCell cell = obj.GetComponent<InventoryItemCell>();
             cell.RawItem = item;
             cell.Grid = this;

@@ -56,7 +56,7 @@ public class InventoryItem : MonoBehaviour
     {
         // The scale is reset after parenting, since a world-space parent would otherwise change
         // it.
-        currentModel = Instantiate(prefab, itemRoot.position, Quaternion.identity) as GameObject;
+        currentModel = Instantiate(prefab, itemRoot.position, Quaternion.identity);
         currentModel.transform.SetParent(itemRoot);
         currentModel.transform.localScale = Vector3.one;
 

@@ -37,7 +37,7 @@ public class InventoryItemCell : MonoBehaviour
         if(prefab == null ){
             prefab = mock;
         }
-        model = Instantiate(prefab, ModelRoot, false) as GameObject;
+        model = Instantiate(prefab, ModelRoot, false);
         DisplayName.text = RawItem.Name;
     }
 }

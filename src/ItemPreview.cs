@@ -27,7 +27,7 @@ public class ItemPreview : MonoBehaviour
         }
         if (prefab != null)
         {
-            GameObject go = (GameObject)Instantiate(prefab, modelAnchor.position, Quaternion.identity);
+            GameObject go = Instantiate(prefab, modelAnchor.position, Quaternion.identity);
             go.transform.SetParent(modelAnchor);
             go.transform.localScale = Vector3.one;
             // Activated explicitly, since the source may be an inactive object.

@@ -43,7 +43,7 @@ public class MarkerTech : MarkerDefault
 				{
 					particle.Play();
 					SoundManager.PlaySound(MainController.Instance.sounds.MarkerFound);
-					shownAugmentation = Instantiate(AugmentationPrefab, AugmentationAnchor, false) as GameObject;
+					shownAugmentation = Instantiate(AugmentationPrefab, AugmentationAnchor, false);
 
 					RawItem.Found = true;
 					ItemsModel.Instance.Save();
@@ -53,7 +53,7 @@ public class MarkerTech : MarkerDefault
 				else
 				{
 					phase.ChangeMessage("Qui non c'è l'oggetto che stai cercando");
-					shownAugmentation = Instantiate(Ghost, AugmentationAnchor, false) as GameObject;
+					shownAugmentation = Instantiate(Ghost, AugmentationAnchor, false);
 
 				}
 
@@ -65,7 +65,7 @@ public class MarkerTech : MarkerDefault
 			else
 			{
 				phase.ChangeMessage("Qui c'era " + RawItem.Name + ", ma lo hai già trovato");
-				shownAugmentation = Instantiate(Ghost, AugmentationAnchor, false) as GameObject;
+				shownAugmentation = Instantiate(Ghost, AugmentationAnchor, false);
 
 			}
 

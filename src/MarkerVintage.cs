@@ -41,7 +41,7 @@ public class MarkerVintage : MarkerDefault
 				particle.Play();
 				SoundManager.PlaySound(MainController.Instance.sounds.MarkerFound);
 				// The spawned model lives only until tracking is lost.
-				shownAugmentation = Instantiate(AugmentationPrefab, AugmentationAnchor, false) as GameObject;
+				shownAugmentation = Instantiate(AugmentationPrefab, AugmentationAnchor, false);
 				RawItem.Found = true;
 				ItemsModel.Instance.Save();
 				phase.UpdateScore();
@@ -49,7 +49,7 @@ public class MarkerVintage : MarkerDefault
 			else
 			{
 				phase.ChangeMessage("Qui c'era " + RawItem.Name + ", ma lo hai già trovato");
-				shownAugmentation = Instantiate(Ghost, AugmentationAnchor, false) as GameObject;
+				shownAugmentation = Instantiate(Ghost, AugmentationAnchor, false);
 			}
 
 		}

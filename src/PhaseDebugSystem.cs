@@ -32,7 +32,7 @@ public class PhaseDebugSystem : MonoBehaviour
          foreach (var item in items)
         {
 			// One toggle per item; calling this twice duplicates them.
-			GameObject toggle = Instantiate(TogglePrefab, ToglesParent, false) as GameObject;
+			GameObject toggle = Instantiate(TogglePrefab, ToglesParent, false);
 			var finder = toggle.GetComponent<FakeFinder>();
 			finder.debugSystem = this;
 			finder.RawItem = item;

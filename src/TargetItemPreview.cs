@@ -96,6 +96,6 @@ public class TargetItemPreview : MonoBehaviour {
 		// A missing inventory prefab makes Instantiate throw; no mock fallback here.
 		model = Instantiate(MainController.Instance.
 		                    GetItemPrefab(item.InventoryPrefabFull), 
-		    ItemAnchor, false) as GameObject;
+		    ItemAnchor, false);
 	}
 }
